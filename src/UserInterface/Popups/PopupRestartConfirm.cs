@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using Tortavel.ToolKit;
+using Tortavel.ToolKit.UserInterface.Buttons;
+
+using Tortavel.Kubiko.Settings;
+using Tortavel.Kubiko.SceneManagers;
+using Tortavel.Kubiko.Localisation;
+
+namespace Tortavel.Kubiko.UserInterface.Popups
+{
+	/// <summary>
+	/// Restart confirmation; all behaviour, including the handler queue, comes from the base.
+	/// </summary>
+	public class PopupRestartConfirm : PopupLevelQuitConfirm
+	{
+        public PopupRestartConfirm() : base(){}
+    }
+}
