@@ -1,4 +1,3 @@
-using P31.RestKit;
 
 using UnityEngine;
 
@@ -7,7 +6,6 @@ using Tortavel.Kubiko.Settings;
 using Tortavel.Kubiko.Data.GameData;
 using Tortavel.Kubiko.Data.PlayerData;
 using Tortavel.Kubiko.Audio;
-using Tortavel.Kubiko.Services;
 using Tortavel.Kubiko.Helpers.ScenesManager;
 
 public class Bootup : MonoBehaviour {
@@ -23,6 +21,7 @@ public class Bootup : MonoBehaviour {
 		if (_skip > 1 && !_load)
 		{
 			_load = true;
+			LockedPacksManager.Instance.Init();
             ScenesManager.Instance.ShowMainMenuScene(false);
 
             return;

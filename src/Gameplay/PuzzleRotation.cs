@@ -198,8 +198,8 @@ namespace Tortavel.Kubiko.Gameplay {
 					}
 				}
 			}
-			// Neighbour above the last group exists only if it is below Size - 2.
-			if(lastGroup < data.Size - 2) {
+			// Neighbour above the last group exists only if it is below the last slice, Size - 1.
+			if(lastGroup < data.Size - 1) {
 				foreach(Voxel voxel in data.Voxels(lastGroup + 1, _axis)) {
 					if(voxel != null) {
 						if(remove) {

@@ -6,7 +6,6 @@ using Tortavel.Kubiko.Audio;
 using Tortavel.Kubiko.Data.PlayerData.Models;
 using Tortavel.Kubiko.Data.GameData;
 using Tortavel.Kubiko.Data.GameData.Models;
-using Tortavel.Kubiko.Coroutines;
 using Tortavel.Kubiko.Settings;
 using Tortavel.ToolKit;
 using Tortavel.Kubiko.UserInterface.Popups;
@@ -468,7 +467,7 @@ namespace Tortavel.Kubiko.Data.PlayerData
 
 		public bool AdsEnabled {
 			get {
-				return true;
+				return _data.AdsEnabled;
 			}
 		}
 

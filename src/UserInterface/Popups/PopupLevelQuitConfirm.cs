@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Tortavel.ToolKit;
-using Tortavel.ToolKit.UserInterface.Buttons;
 
 using Tortavel.Kubiko.Settings;
-using Tortavel.Kubiko.SceneManagers;
 using Tortavel.Kubiko.Localisation;
 using Tortavel.Kubiko.API;
 

@@ -97,6 +97,7 @@ namespace Tortavel.Kubiko.UserInterface.Popups {
 			InitPopup(_popupShop);
 			InitPopup(_popupShareApp);
 			InitPopup(_popupRateMe);
+			InitPopup(_popupShareScreenshot);
 			InitPopup(_popupHintUseConfirm);
 			InitPopup(_popupNotEnoughCoins);
 			InitPopup(_popupResetGameConfirm);
@@ -146,7 +147,8 @@ namespace Tortavel.Kubiko.UserInterface.Popups {
 		}
 	
 		/// <summary>Show popup with "check free coins" text</summary>
-		public PopupPromo ShowPromoPopup() {
+		public PopupPromo ShowPromoPopup(Action ConfirmHandler, Action CancelHandler) {
+			_popupPromo.PushData(ConfirmHandler, CancelHandler);
 			return ShowPopup(_popupPromo) as PopupPromo;
 		}
 	

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 using Tortavel.ToolKit;
-using Tortavel.ToolKit.UserInterface.Buttons;
 
 using Tortavel.Kubiko.Settings;
-using Tortavel.Kubiko.SceneManagers;
 using Tortavel.Kubiko.Localisation;
 
 namespace Tortavel.Kubiko.UserInterface.Popups

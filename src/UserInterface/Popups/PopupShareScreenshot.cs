@@ -4,7 +4,6 @@ using System.IO;
 using Prime31;
 
 using Tortavel.ToolKit;
-using Tortavel.ToolKit.UserInterface.Buttons;
 using Tortavel.Kubiko.Localisation;
 using Tortavel.Kubiko.API;
 using Tortavel.Kubiko.Settings;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Tortavel.Kubiko.Data.GameData.Models;
-using Tortavel.Kubiko.Data.GameData.Models.Levelpack;
 using Tortavel.Kubiko.Settings;
 using Tortavel.ToolKit;
 

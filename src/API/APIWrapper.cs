@@ -1,0 +1,31 @@
+using System;
+
+namespace Tortavel.Kubiko.API
+{
+	/// <summary>
+	/// Base of the service wrappers. Creating one sets it up and hooks its service's callbacks;
+	/// Initialized is raised once the service is ready.
+	/// </summary>
+	public abstract class APIWrapper<T> where T : APIWrapper<T>
+	{
+		public event Action Initialized;
+
+		protected APIWrapper()
+		{
+			Setup();
+			CreateEventListeners();
+		}
+
+		protected abstract void Setup();
+
+		protected abstract void CreateEventListeners();
+
+		protected abstract void RemoveEventListeners();
+
+		protected void SendInitializedEvent()
+		{
+			if (Initialized != null)
+				Initialized();
+		}
+	}
+}

@@ -1,0 +1,91 @@
+// Stands in for Google Play Games services of the Google Play build: it is never signed in, keeps
+// the scores and achievements submitted to it, and its cloud save keeps the last uploaded player
+// data and hands back a copy of it. FinishSync is the host's call for the cloud having synced.
+using System;
+using System.Collections.Generic;
+using Tortavel.Kubiko.Data.PlayerData;
+
+namespace Tortavel.Kubiko.API
+{
+	public class GoogleGameServicesWrapper : APIWrapper<GoogleGameServicesWrapper>, IScoreWrapperInterface
+	{
+		private static GoogleGameServicesWrapper _instance;
+
+		public event Action CloudSyncFinished;
+
+		/// <summary>
+		/// The last score submitted to each leaderboard id.
+		/// </summary>
+		public Dictionary<int, int> Scores;
+		public List<int> Achievements;
+
+		private byte[] _cloudData;
+
+		public static GoogleGameServicesWrapper Instance
+		{
+			get
+			{
+				if (_instance == null)
+					_instance = new GoogleGameServicesWrapper();
+				return _instance;
+			}
+		}
+
+		protected override void Setup()
+		{
+			Scores = new Dictionary<int, int>();
+			Achievements = new List<int>();
+		}
+
+		public void UnlockAchievement(int achievementID)
+		{
+			if (!Achievements.Contains(achievementID))
+				Achievements.Add(achievementID);
+		}
+
+		public void RestoreAchievement(int achievementID)
+		{
+			UnlockAchievement(achievementID);
+		}
+
+		public void SubmitScore(int score, int leaderboardID)
+		{
+			Scores[leaderboardID] = score;
+		}
+
+		public bool LoggedIn
+		{
+			get { return false; }
+		}
+
+		public void SaveToCloud(PlayerData data)
+		{
+			_cloudData = Serialization.UnitySerializer.Serialize(data);
+		}
+
+		/// <summary>
+		/// A copy of the last uploaded data, or null when nothing was uploaded.
+		/// </summary>
+		public PlayerData LoadFromCloud()
+		{
+			return _cloudData == null ? null : Serialization.UnitySerializer.Deserialize<PlayerData>(_cloudData);
+		}
+
+		/// <summary>
+		/// Host call: the cloud has synced.
+		/// </summary>
+		public void FinishSync()
+		{
+			if (CloudSyncFinished != null)
+				CloudSyncFinished();
+		}
+
+		protected override void CreateEventListeners()
+		{
+		}
+
+		protected override void RemoveEventListeners()
+		{
+		}
+	}
+}
