@@ -162,6 +162,7 @@ public class ApiLayerTests : TestHost
 
 		// Restore answers again only what stays owned: remove-ads, not the coins pack.
 		APIManager.Instance.Store.ShowCoinsShop(LogScreens.Game, LogButtons.CoinsShop);
+		Assert.False(PlayerDataManager.Instance.AdsEnabled || Get<GameObject>(shop, "_removeAdsButton").activeSelf || Get<GameObject>(shop, "_restorePurchasesButton").activeSelf);
 		shop.OnRestorePurchasesButtonClick();
 		EngineLoop.Run(1f);
 		Assert.True(Shown(result) && !Shown(shop));

@@ -194,6 +194,9 @@ public class HomeScreenTests : TestHost
 		manager.ShowPreviousIcon();
 		EngineLoop.Run(1.1f);
 		Assert.Equal((1, -100f, 0f), state());
+		manager.ShowPreviousIcon();
+		EngineLoop.Run(1.1f);
+		Assert.Equal((0, 0f, 0f), state());
 
 		GameObject prefab = new GameObject("Star");
 		prefab.AddComponent<UIVoxelIcon>();

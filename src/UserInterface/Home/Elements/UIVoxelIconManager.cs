@@ -92,8 +92,7 @@ namespace Tortavel.Kubiko.UserInterface.Home.Elements
         {
             if (_open) return;
 
-            // Stops at index 1, not 0, so this method never goes back to the first icon.
-            if (_currentIndex > 1)
+            if (_currentIndex > 0)
             {
                 ShowIcon(_currentIndex - 1);
             }
