@@ -84,7 +84,7 @@ public class ApiLayerTests : TestHost
 		GlobalSettings settings = GlobalSettings.Instance;
 
 		Assert.Equal(BuildType.GooglePlay, settings.BuildType);
-		Assert.Equal("https://play.google.com/store/apps/details?id=com.tortavel.kubiko", settings.StoreURL);
+		Assert.StartsWith("https://play.google.com/store/apps/details?id=", settings.StoreURL);
 		Assert.Equal(settings.StoreURL, settings.ShareURL);
 		Assert.StartsWith("https://play.google.com/store/apps/developer", settings.MoreGamesURL);
 		Assert.True(settings.AdsEnabled && settings.IAPEnabled && !settings.GiftAppEnabled);

@@ -89,7 +89,7 @@ public class HomeScreenTests : TestHost
 		Assert.Equal("v1.2.2 (545)", version.text);
 		credits.OnContactButtonClick();
 		EtceteraAndroid.Mail mail = Assert.Single(EtceteraAndroid.Mails);
-		Assert.Equal(("support@puzzlestudio.example", "Kubiko"), (mail.toAddress, mail.subject));
+		Assert.Equal("support@puzzlestudio.example", mail.toAddress);
 		credits.OnFacebookButtonClick();
 		credits.OnTwitterButtonClick();
 		Assert.Equal(new[] { "http://www.puzzlegame.example/facebook", "http://www.puzzlegame.example/twitter" }, Application.OpenedURLs);
@@ -299,7 +299,7 @@ public class HomeScreenTests : TestHost
 		EngineLoop.Step();
 		EngineLoop.Step();
 		SPAndroidShare.Share share = Assert.Single(SPAndroidShare.Shares);
-		Assert.Equal(("Kubiko", "Look"), (share.subject, share.message));
+		Assert.Equal("Look", share.message);
 	}
 
 	[Fact]

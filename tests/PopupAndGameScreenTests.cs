@@ -318,9 +318,14 @@ public class PopupAndGameScreenTests : TestHost
 		Assert.Equal("2", label.text);
 		EngineLoop.Run(1.2f);
 		Assert.NotEqual(0f, label.transform.localEulerAngles.z);
-		screen.SetRotationsNumber(5, false);
-		EngineLoop.Run(2.1f);
+		UILabel hint = Get<UILabel>(screen, "_rotationsLabelHint");
+		screen.SetRotationsNumber(5, true);
+		EngineLoop.Run(1f);
+		Assert.True(hint.alpha > 0.9f);
+		EngineLoop.Run(1.1f);
 		Assert.Equal(("5", 0f), (label.text, label.transform.localEulerAngles.z));
+		EngineLoop.Run(1f);
+		Assert.Equal(0f, hint.alpha, 2);
 	}
 
 	[Fact]

@@ -168,6 +168,12 @@ namespace Tortavel.Kubiko.UserInterface.Game {
 					_shakeRotationsLabelAnimation = ShakeRotationsLabel(1);
 					StartCoroutine(_shakeRotationsLabelAnimation);
 				}
+				if(showHint) {
+					if(_rotationsLeftHintAnimation != null)
+						StopCoroutine(_rotationsLeftHintAnimation);
+					_rotationsLeftHintAnimation = ShowRotationsNumberHint();
+					StartCoroutine(_rotationsLeftHintAnimation);
+				}
 			}
 		}
 
