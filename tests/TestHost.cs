@@ -11,8 +11,9 @@ using Xunit;
 
 /// <summary>
 /// Starts every test from a new run of the game: the stand-in engine is reset, the save folder is
-/// a new temporary one, and the game's singletons, static events and static collections are
-/// cleared, as they are when the game process starts.
+/// a new temporary one, and the game's singletons (their own, or held by a generic base such as
+/// SimpleSingleton), static events and static collections are cleared, as they are when the game
+/// process starts.
 /// </summary>
 public abstract class TestHost
 {
@@ -27,8 +28,10 @@ public abstract class TestHost
 			if (type.ContainsGenericParameters || type.Namespace == "UnityEngine")
 				continue;
 			for (Type t = type.BaseType; t != null; t = t.BaseType)
-				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(SimpleSingleton<>))
-					t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+				if (t.IsGenericType && t.Assembly == game)
+					foreach (FieldInfo field in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+						if (field.FieldType == type)
+							field.SetValue(null, null);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
 			{
 				if (field.IsLiteral || field.IsInitOnly)

@@ -8,7 +8,22 @@ namespace Tortavel.Kubiko.API
 	/// </summary>
 	public abstract class APIWrapper<T> where T : APIWrapper<T>
 	{
+		private static T _instance;
+
 		public event Action Initialized;
+
+		/// <summary>
+		/// The one wrapper of this service, created on first access.
+		/// </summary>
+		public static T Instance
+		{
+			get
+			{
+				if (_instance == null)
+					_instance = (T)Activator.CreateInstance(typeof(T), true);
+				return _instance;
+			}
+		}
 
 		protected APIWrapper()
 		{

@@ -9,8 +9,6 @@ namespace Tortavel.Kubiko.API
 {
 	public class GoogleGameServicesWrapper : APIWrapper<GoogleGameServicesWrapper>, IScoreWrapperInterface
 	{
-		private static GoogleGameServicesWrapper _instance;
-
 		public event Action CloudSyncFinished;
 
 		/// <summary>
@@ -20,16 +18,6 @@ namespace Tortavel.Kubiko.API
 		public List<int> Achievements;
 
 		private byte[] _cloudData;
-
-		public static GoogleGameServicesWrapper Instance
-		{
-			get
-			{
-				if (_instance == null)
-					_instance = new GoogleGameServicesWrapper();
-				return _instance;
-			}
-		}
 
 		protected override void Setup()
 		{

@@ -8,8 +8,6 @@ namespace Tortavel.Kubiko.API
 {
 	public class UnityIAPsWrapper : APIWrapper<UnityIAPsWrapper>, IStoreWrapperInterface
 	{
-		private static UnityIAPsWrapper _instance;
-
 		public event Action<String, bool> PurchaseProcessFinished;
 
 		/// <summary>
@@ -20,16 +18,6 @@ namespace Tortavel.Kubiko.API
 		private List<StoreItem> _products;
 		private Dictionary<string, string> _prices;
 		private List<string> _owned;
-
-		public static UnityIAPsWrapper Instance
-		{
-			get
-			{
-				if (_instance == null)
-					_instance = new UnityIAPsWrapper();
-				return _instance;
-			}
-		}
 
 		protected override void Setup()
 		{
