@@ -26,35 +26,9 @@ public class ApiLayerTests : TestHost
 	{
 		// The settings come first, as at start, and choose the APIs.
 		GlobalSettings.Instance.Init();
-		PopupManager manager = Create<PopupManager>();
-		foreach (FieldInfo f in typeof(PopupManager).GetFields(All))
-			if (typeof(Popup).IsAssignableFrom(f.FieldType))
-				f.SetValue(manager, Fill(new GameObject(f.Name).AddComponent(f.FieldType)));
+		PopupManager manager = (PopupManager)Build(new GameObject("Popups"), typeof(PopupManager));
 		manager.Init();
 		return manager;
-	}
-
-	/// <summary>Gives each serialized widget or object field of the script a new object.</summary>
-	static Component Fill(Component c)
-	{
-		for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(All | BindingFlags.DeclaredOnly))
-			{
-				if (f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField))))
-					continue;
-				if (f.FieldType == typeof(GameObject))
-					f.SetValue(c, new GameObject(f.Name));
-				else if (f.FieldType == typeof(Transform))
-					f.SetValue(c, new GameObject(f.Name).transform);
-				else if (typeof(Component).IsAssignableFrom(f.FieldType))
-					f.SetValue(c, new GameObject(f.Name).AddComponent(f.FieldType));
-			}
-		return c;
-	}
-
-	static T Get<T>(object o, string field)
-	{
-		return (T)o.GetType().GetField(field, All).GetValue(o);
 	}
 
 	static T Popup<T>(PopupManager manager) where T : Popup
@@ -279,7 +253,7 @@ public class ApiLayerTests : TestHost
 		Assert.Equal(new[] { 1, 4 }, service.Scores.Keys.OrderBy(k => k));
 		Assert.Equal(new[] { 2 }, service.Achievements);
 
-		UIMainMenuGroup menu = (UIMainMenuGroup)Fill(Create<UIMainMenuGroup>());
+		UIMainMenuGroup menu = (UIMainMenuGroup)Build(new GameObject("Menu"), typeof(UIMainMenuGroup));
 		menu.Show();
 		menu.Cycle(0.1f);
 		// Not signed in: the sign-in button is offered and the sync button hidden.
@@ -412,8 +386,7 @@ public class ApiLayerTests : TestHost
 	/// <summary>Moves the last rate-me prompt back, as if that much time had passed.</summary>
 	static void RateMePromptedAgo(TimeSpan span)
 	{
-		object data = Get<object>(PlayerDataManager.Instance, "_data");
-		data.GetType().GetField("_rateMeDisplayDate", All).SetValue(data, DateTime.UtcNow - span);
+		Set(Get<object>(PlayerDataManager.Instance, "_data"), "_rateMeDisplayDate", DateTime.UtcNow - span);
 	}
 
 	[Fact]

@@ -25,15 +25,6 @@ using Tortavel.Kubiko.UserInterface.Popups;
 /// </summary>
 public class HomeScreenTests : TestHost
 {
-	/// <summary>Sets a serialized field, as the scene does.</summary>
-	static void Set(object target, string field, object value)
-	{
-		Type type = target.GetType();
-		while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null)
-			type = type.BaseType;
-		type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(target, value);
-	}
-
 	static T Child<T>(Component parent) where T : Component
 	{
 		T child = Create<T>();
@@ -259,11 +250,8 @@ public class HomeScreenTests : TestHost
 		// As in a new game process, the SDK has not been started (TestHost leaves static flags).
 		typeof(SupersonicTempWrapper).GetField("_initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		GlobalSettings settings = GlobalSettings.Instance;
-		PopupManager popups = Create<PopupManager>();
-		foreach (FieldInfo field in typeof(PopupManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Popup).IsAssignableFrom(f.FieldType)))
-			field.SetValue(popups, new GameObject(field.Name).AddComponent(field.FieldType));
-		UILabel message = Create<UILabel>();
-		Set(typeof(PopupManager).GetField("_popupMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popups), "_label", message);
+		PopupManager popups = (PopupManager)Build(new GameObject("Popups"), typeof(PopupManager));
+		UILabel message = Get<UILabel>(Get<PopupMessage>(popups, "_popupMessage"), "_label");
 		popups.Init();
 		int coins = PlayerDataManager.Instance.Wallet.Coins;
 

@@ -24,11 +24,6 @@ public class PlayerProgressTests : TestHost
 {
 	static readonly List<int> NoHints = new List<int>();
 
-	static object Field(object owner, string name)
-	{
-		return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-	}
-
 	static PlayerDataManager Player { get { return PlayerDataManager.Instance; } }
 
 	static LockedPacksManager Packs { get { return LockedPacksManager.Instance; } }
@@ -55,33 +50,9 @@ public class PlayerProgressTests : TestHost
 			", \"price\": 100, \"locked\": " + (locked ? "true" : "false") + "}";
 	}
 
-	/// <summary>The popups as the scene holds them: each serialized widget on its own object.</summary>
-	static PopupManager CreatePopups()
-	{
-		PopupManager manager = Create<PopupManager>();
-		foreach (FieldInfo field in typeof(PopupManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-		{
-			if (!typeof(Popup).IsAssignableFrom(field.FieldType))
-				continue;
-			Component popup = new GameObject(field.Name).AddComponent(field.FieldType);
-			for (Type t = field.FieldType; t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					GameObject child = new GameObject(f.Name);
-					if (f.FieldType == typeof(GameObject))
-						f.SetValue(popup, child);
-					else if (f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType))
-						f.SetValue(popup, f.FieldType == typeof(Transform) ? child.transform : child.AddComponent(f.FieldType));
-				}
-			field.SetValue(manager, popup);
-		}
-		manager.Init();
-		return manager;
-	}
-
 	static UILabel Label(Popup popup, string field, string key)
 	{
-		UILabel label = (UILabel)Field(popup, field);
+		UILabel label = Get<UILabel>(popup, field);
 		LocaliseLabel localise = label.gameObject.AddComponent<LocaliseLabel>();
 		localise.wordKey = key;
 		localise.page = LocalisationPages.Popups;
@@ -299,11 +270,12 @@ public class PlayerProgressTests : TestHost
 	[Fact]
 	public void LockedPacks_UnlockPopupPaysUnlocksAndCallsBack_OrShowsNotEnoughCoins()
 	{
-		PopupManager popups = CreatePopups();
+		PopupManager popups = (PopupManager)Build(new GameObject("Popups"), typeof(PopupManager));
+		popups.Init();
 		Packs.Init();
 		Assert.False(Player.IsLevelPackUnlocked(3));
 
-		PopupHintUseConfirm hint = (PopupHintUseConfirm)Field(popups, "_popupHintUseConfirm");
+		PopupHintUseConfirm hint = Get<PopupHintUseConfirm>(popups, "_popupHintUseConfirm");
 		UILabel price = Label(hint, "_priceLabel", "POPUP_HINT_USE_PRICE");
 		UILabel balance = Label(hint, "_balanceLabel", "POPUP_HINT_USE_BALANCE");
 		int unlocked = 0;
@@ -314,7 +286,7 @@ public class PlayerProgressTests : TestHost
 		Assert.Equal("Your coins: 50", balance.text);
 		hint.OnYesButtonClick();
 		EngineLoop.Run(1f);
-		PopupNotEnoughCoins notEnough = (PopupNotEnoughCoins)Field(popups, "_popupNotEnoughCoins");
+		PopupNotEnoughCoins notEnough = Get<PopupNotEnoughCoins>(popups, "_popupNotEnoughCoins");
 		Assert.True(notEnough.gameObject.activeSelf);
 		Assert.Equal(0, unlocked);
 		Assert.False(Player.IsLevelPackUnlocked(3));

@@ -22,42 +22,10 @@ using Xunit;
 
 public class PopupAndGameScreenTests : TestHost
 {
-	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 	int _yes, _no, _shown, _hidden;
 
 	void Yes() { _yes++; }
 	void No() { _no++; }
-
-	/// <summary>Adds the script and, as its scene would, a new object for each serialized reference.</summary>
-	static Component Build(GameObject go, Type type)
-	{
-		Component c = go.AddComponent(type);
-		for (Type t = type; (t.Namespace ?? "").StartsWith("Tortavel"); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(Fields))
-				if (f.IsDefined(typeof(SerializeField)) && !f.FieldType.IsValueType)
-					f.SetValue(c, Make(f.FieldType, f.Name));
-		return c;
-	}
-
-	static object Make(Type type, string name)
-	{
-		if (type.IsArray)
-		{
-			Array items = Array.CreateInstance(type.GetElementType(), 4);
-			for (int i = 0; i < items.Length; i++)
-				items.SetValue(Make(type.GetElementType(), name + i), i);
-			return items;
-		}
-		GameObject go = new GameObject(name);
-		return type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : Build(go, type);
-	}
-
-	static T Get<T>(object target, string name)
-	{
-		for (Type t = target.GetType(); ; t = t.BaseType)
-			if (t.GetField(name, Fields) is FieldInfo f)
-				return (T)f.GetValue(target);
-	}
 
 	static bool Shown(object target, string name) { return Get<Component>(target, name).gameObject.activeSelf; }
 
