@@ -38,14 +38,14 @@ public class LocalisationAndAudioTests : TestHost
 	}
 
 	[Fact]
-	public void TextTableHoldsEveryKeyInEnglishAndGerman()
+	public void TextTableHoldsEveryKeyInEveryLanguage()
 	{
 		string[] general = { "MESSAGE_COINS_ADDED", "LABEL_UNLOCKS_IN", "BUTTON_UNLOCK_NOW" };
 		string[] popups = { "POPUP_HINT_USE_HEADER", "POPUP_UNLOCK_PACK_HEADER", "POPUP_RATE_HEADER_REWARD", "POPUP_SHARE_GAME_SUBJECT",
 			"POPUP_SHARE_GAME_MESSAGE", "POPUP_SHARE_LEVEL_SUBJECT", "POPUP_SHARE_LEVEL_MESSAGE" };
 		List<AchievementData> achievements = GameDataManager.Instance.GetAllAchievements();
 		Assert.NotEmpty(achievements);
-		foreach (LanguageCode language in new[] { LanguageCode.EN, LanguageCode.DE })
+		foreach (LanguageCode language in System.Enum.GetValues<LanguageCode>())
 		{
 			LocalisationManager.Instance.ChangeLanguage(language);
 			List<string> texts = new List<string>();
@@ -88,7 +88,7 @@ public class LocalisationAndAudioTests : TestHost
 	}
 
 	[Fact]
-	public void LocaliseLabelFitsItsWidthAndResizesObjectsGrowingOrWhenAskedShrinking()
+	public void LocaliseLabelFitsItsWidthFromItsOriginalScaleAndResizesObjectsGrowingOrWhenAskedShrinking()
 	{
 		LocalisationManager.Instance.ChangeLanguage(LanguageCode.EN);
 		LocaliseLabel localise = Label("label", "", "POPUP_UNLOCK_PACK_HEADER");
@@ -108,6 +108,14 @@ public class LocalisationAndAudioTests : TestHost
 		Assert.Equal(111f, one.transform.localScale.x, 3);
 		Assert.Equal(111f, many.transform.localScale.x, 3);
 
+		// Fitted from the original scale each time: German is 320 wide, then English again.
+		LocalisationManager.Instance.ChangeLanguage(LanguageCode.DE);
+		localise.Localize(LocalisationManager.Instance);
+		Assert.Equal(105f / 320f, label.transform.localScale.x, 3);
+		LocalisationManager.Instance.ChangeLanguage(LanguageCode.EN);
+		localise.Localize(LocalisationManager.Instance);
+		Assert.Equal(0.5f, label.transform.localScale.x, 3);
+
 		// "{0} coins" is 90 wide, 10 less than at first: kept, then shrunk when asked.
 		localise.wordKey = "POPUP_SHOP_COINS";
 		localise.Localize(LocalisationManager.Instance);
@@ -116,7 +124,7 @@ public class LocalisationAndAudioTests : TestHost
 		localise.Localize(LocalisationManager.Instance);
 		Assert.Equal(-9f, one.transform.localScale.x, 3);
 		Assert.Equal(-9f, many.transform.localScale.x, 3);
-		Assert.Equal(0.5f, label.transform.localScale.x, 3);
+		Assert.Equal(1f, label.transform.localScale.x, 3);
 	}
 
 	[Fact]

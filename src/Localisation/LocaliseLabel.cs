@@ -35,6 +35,7 @@ namespace Tortavel.Kubiko.Localisation
 		
 		private List<Vector3> originalResizeObjectsScale = new List<Vector3>();
 		private float originalLabelWidth;
+		private Vector3 originalLabelScale;
 
         private void Start()
         {
@@ -102,7 +103,10 @@ namespace Tortavel.Kubiko.Localisation
 				// Zero means not captured yet; the width before the first translation is the
 				// baseline for all later resizes.
 				if (originalLabelWidth == 0)
+				{
 					originalLabelWidth = GetLabelWidth(localisedLabel);
+					originalLabelScale = localisedLabel.transform.localScale;
+				}
 
 				label = localisedLabel;
 
@@ -137,11 +141,13 @@ namespace Tortavel.Kubiko.Localisation
 		{
 			float width = GetLabelWidth(label);
 			
-			// A limit of 0 disables fitting. E.g. width 300 into 240 multiplies scale by 0.8.
+			// A limit of 0 disables fitting. E.g. width 300 into 240 gives 0.8 of the original scale;
+			// a text that fits gets the original scale back.
+			label.transform.localScale = originalLabelScale;
 			if (width > widthToFitInto && widthToFitInto > 0)
 			{
 				float widthRatio = widthToFitInto/width;
-				label.transform.localScale *=  widthRatio;
+				label.transform.localScale = originalLabelScale * widthRatio;
 			}
 		}
 		
