@@ -189,7 +189,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         JsonData jsonData = JsonMapper.ToObject(jsonText);
 
         //NOTE: parse graphics info
-        if (jsonData[jsonGraphics] != null && jsonData[jsonGraphics].IsBoolean == true)
+        if (jsonData.ContainsKey(jsonGraphics) && jsonData[jsonGraphics] != null && jsonData[jsonGraphics].IsBoolean == true)
         {
             bool graphics = bool.Parse(jsonData[jsonGraphics].ToString());
             GlobalSettings.Instance.SetGraphicsQuality(graphics);
@@ -197,7 +197,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         }
 
         //NOTE: new amount of coins for vodeo ad
-        if (jsonData[jsonKeyCoinsReward] != null && jsonData[jsonKeyCoinsReward].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyCoinsReward) && jsonData[jsonKeyCoinsReward] != null && jsonData[jsonKeyCoinsReward].IsInt == true)
         {
             int reward = int.Parse(jsonData[jsonKeyCoinsReward].ToString());
             Debug.Log("New coins reward amount for video ads: " + reward);
@@ -205,7 +205,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         }
 
         //NOTE: new amount of coins for rating the app
-        if (jsonData[jsonKeyRaitingReward] != null && jsonData[jsonKeyRaitingReward].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyRaitingReward) && jsonData[jsonKeyRaitingReward] != null && jsonData[jsonKeyRaitingReward].IsInt == true)
         {
             int reward = int.Parse(jsonData[jsonKeyRaitingReward].ToString());
             Debug.Log("New coins reward amount for rating the app: " + reward);
@@ -214,26 +214,26 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
 
         //NOTE: parse coin packs
         int coins = 0;
-        if (jsonData[jsonKeyCoinsPackSmall] != null && jsonData[jsonKeyCoinsPackSmall].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyCoinsPackSmall) && jsonData[jsonKeyCoinsPackSmall] != null && jsonData[jsonKeyCoinsPackSmall].IsInt == true)
         {
             coins = int.Parse(jsonData[jsonKeyCoinsPackSmall].ToString());
             GlobalSettings.Instance.SetSmallCoinsPack(coins);
         }
 
-        if (jsonData[jsonKeyCoinsPackMedium] != null && jsonData[jsonKeyCoinsPackMedium].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyCoinsPackMedium) && jsonData[jsonKeyCoinsPackMedium] != null && jsonData[jsonKeyCoinsPackMedium].IsInt == true)
         {
             coins = int.Parse(jsonData[jsonKeyCoinsPackMedium].ToString());
             GlobalSettings.Instance.SetMediumCoinsPack(coins);
         }
 
-        if (jsonData[jsonKeyCoinsPackBig] != null && jsonData[jsonKeyCoinsPackBig].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyCoinsPackBig) && jsonData[jsonKeyCoinsPackBig] != null && jsonData[jsonKeyCoinsPackBig].IsInt == true)
         {
             coins = int.Parse(jsonData[jsonKeyCoinsPackBig].ToString());
             GlobalSettings.Instance.SetBigCoinsPack(coins);
         }
 
         //NOTE: new chance for supersonic to appear
-        if (jsonData[jsonKeySupersonicOfferwallChange] != null && jsonData[jsonKeySupersonicOfferwallChange].IsDouble == true)
+        if (jsonData.ContainsKey(jsonKeySupersonicOfferwallChange) && jsonData[jsonKeySupersonicOfferwallChange] != null && jsonData[jsonKeySupersonicOfferwallChange].IsDouble == true)
         {
             float chance = float.Parse(jsonData[jsonKeySupersonicOfferwallChange].ToString());
             Debug.Log("Supersonic chance: " + chance);
@@ -241,7 +241,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         }
 
         //NOTE: new hint price
-        if (jsonData[jsonKeyHintPrice] != null && jsonData[jsonKeyHintPrice].IsInt == true)
+        if (jsonData.ContainsKey(jsonKeyHintPrice) && jsonData[jsonKeyHintPrice] != null && jsonData[jsonKeyHintPrice].IsInt == true)
         {
             int requestedPrice = int.Parse(jsonData[jsonKeyHintPrice].ToString());
             Debug.Log("New price for hints: " + requestedPrice);
@@ -249,9 +249,10 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         }
 
         //NOTE: parse locked packs
-        _lockedPacks.Clear();
-        if (jsonData[jsonKeyLockedPacks] != null && jsonData[jsonKeyLockedPacks].IsArray == true)
+        if (jsonData.ContainsKey(jsonKeyLockedPacks) && jsonData[jsonKeyLockedPacks] != null && jsonData[jsonKeyLockedPacks].IsArray == true)
         {
+            // The list is replaced only when remote data holds one.
+            _lockedPacks.Clear();
             for (int i = 0; i < jsonData[jsonKeyLockedPacks].Count; i++)
             {
                 int id;
@@ -263,7 +264,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
 
                 // Fields with the wrong type or a missing value fall back per field: id 0, date
                 // 2000-01-01, price 10, locked false.
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyID].IsInt == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyID) && jsonData[jsonKeyLockedPacks][i][jsonKeyID].IsInt == true)
                 {
                     id = int.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyID].ToString());
                 }
@@ -273,7 +274,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
                 }
 
                 //NOTE: date of the pack's unlock
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyYear].IsInt == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyYear) && jsonData[jsonKeyLockedPacks][i][jsonKeyYear].IsInt == true)
                 {
                     year = int.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyYear].ToString());
                 }
@@ -282,7 +283,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
                     year = 2000;
                 }
 
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyMonth].IsInt == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyMonth) && jsonData[jsonKeyLockedPacks][i][jsonKeyMonth].IsInt == true)
                 {
                     month = int.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyMonth].ToString());
                 }
@@ -291,7 +292,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
                     month = 1;
                 }
 
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyDay].IsInt == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyDay) && jsonData[jsonKeyLockedPacks][i][jsonKeyDay].IsInt == true)
                 {
                     day = int.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyDay].ToString());
                 }
@@ -300,7 +301,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
                     day = 1;
                 }
 
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyPrice].IsInt == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyPrice) && jsonData[jsonKeyLockedPacks][i][jsonKeyPrice].IsInt == true)
                 {
                     price = int.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyPrice].ToString());
                 }
@@ -309,7 +310,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
                     price = 10;
                 }
 
-                if (jsonData[jsonKeyLockedPacks][i][jsonKeyLocked].IsBoolean == true)
+                if (jsonData[jsonKeyLockedPacks][i].ContainsKey(jsonKeyLocked) && jsonData[jsonKeyLockedPacks][i][jsonKeyLocked].IsBoolean == true)
                 {
                     locked = bool.Parse(jsonData[jsonKeyLockedPacks][i][jsonKeyLocked].ToString());
                 }

@@ -250,19 +250,25 @@ public class PlayerProgressTests : TestHost
 			settings.SupersonicChance, settings.GraphicsQualityHigh });
 		Assert.True(Packs.IsLevelPackLocked(3));
 
+		// Data holding some keys applies those and keeps the rest; without a pack list the dated pack stays locked.
+		HeyzapAds.DeliverRemoteData("{\"coins_pack_small\": 500, \"coins_reward\": 40}");
+		HeyzapAds.DeliverNetworkCallback(HeyzapAds.Network.HEYZAP, HeyzapAds.NetworkCallback.INITIALIZED);
+		Assert.Equal((500, 40, 1000, 10), (settings.SmallCoinsPack, settings.CoinsRewardForVideoAd, settings.MediumCoinsPack, settings.HintPrice));
+		Assert.False(Player.IsLevelPackUnlocked(3));
+
 		HeyzapAds.DeliverRemoteData("{}");
 		HeyzapAds.DeliverNetworkCallback("other", HeyzapAds.NetworkCallback.INITIALIZED);
 		DeliverRemoteData(Pack(2, DateTime.Now.AddDays(3)), "15", "\"many\"");
 		Assert.Equal(15, settings.HintPrice);
-		Assert.Equal(20, settings.CoinsRewardForVideoAd);
+		Assert.Equal(40, settings.CoinsRewardForVideoAd);
 		Assert.Equal(0.25f, settings.SupersonicChance);
 		Assert.True(settings.GraphicsQualityHigh);
 		Assert.False(Packs.IncludesLevelPack(3));
 		Assert.Equal("Unlocks in 3 days", Packs.GetLockString(2));
 		Assert.Equal(string.Empty, Packs.GetLockString(3));
 
-		// Fields of the wrong type fall back: date 2000-01-01, so no longer locked.
-		DeliverRemoteData("{\"id\": 2, \"year\": \"soon\", \"month\": 1, \"day\": 1, \"price\": \"x\", \"locked\": true}");
+		// Fields of the wrong type or missing fall back: date 2000-01-01, so no longer locked.
+		DeliverRemoteData("{\"id\": 2, \"year\": \"soon\", \"price\": \"x\", \"locked\": true}");
 		Assert.True(Packs.IncludesLevelPack(2));
 		Assert.False(Packs.IsLevelPackLocked(2));
 	}

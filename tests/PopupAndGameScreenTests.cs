@@ -202,12 +202,15 @@ public class PopupAndGameScreenTests : TestHost
 		screen.UseHint += () => hints++;
 		Wallet wallet = PlayerDataManager.Instance.Wallet;
 		int balance = wallet.Coins;
+		LockedPacksManager.Instance.Init();
+		HeyzapAds.DeliverRemoteData("{\"hint_price\": 15}");
+		HeyzapAds.DeliverNetworkCallback(HeyzapAds.Network.HEYZAP, HeyzapAds.NetworkCallback.INITIALIZED);
 		PopupHintUseConfirm popup = Get<PopupHintUseConfirm>(PopupManager.Instance, "_popupHintUseConfirm");
 		screen.OnHintButtonClick();
-		Assert.Equal(("Price: " + GlobalSettings.Instance.HintPrice, "Your coins: " + balance),
+		Assert.Equal(("Price: 15", "Your coins: " + balance),
 			(Get<UILabel>(popup, "_priceLabel").text, Get<UILabel>(popup, "_balanceLabel").text));
 		popup.OnYesButtonClick();
-		Assert.Equal((1, balance - GameDataManager.Instance.GetHintWithType(HintType.Simple).price), (hints, wallet.Coins));
+		Assert.Equal((1, balance - 15), (hints, wallet.Coins));
 
 		EngineLoop.Run(0.5f);
 		wallet.UseCoins(wallet.Coins);

@@ -70,10 +70,6 @@ namespace Tortavel.Kubiko.Data.GameData
 			return o;
 		}
 
-		public HintData GetHintWithType(HintType type) {
-			return _data.GetHintWithType(type);
-		}
-
 		public int GetCoinsForPurchase(StoreItemType itemType) {
 			return _data.GetCoinsForPurchase(itemType);
 		}

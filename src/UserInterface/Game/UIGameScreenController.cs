@@ -193,8 +193,7 @@ namespace Tortavel.Kubiko.UserInterface.Game {
         }
 
         public void OnHintButtonClick() {
-			// The price shown here comes from global settings, while the amount charged on confirm
-			// comes from the game data hint entry; both must agree.
+			// The price shown here, from global settings, is the amount charged on confirm.
 			int hintPrice = GlobalSettings.Instance.HintPrice;
 			PopupManager.Instance.ShowPopupHintUseConfirm(
 				OnHintPopupConfirm,
@@ -296,7 +295,7 @@ namespace Tortavel.Kubiko.UserInterface.Game {
 		}
 
 		void OnHintPopupConfirm() {
-			int hintPrice = GameDataManager.Instance.GetHintWithType(HintType.Simple).price;
+			int hintPrice = GlobalSettings.Instance.HintPrice;
 			// Coins are charged only if the wallet accepts the spend; UseHint fires only after a
 			// successful payment.
 			if(PlayerDataManager.Instance.Wallet.UseCoins(hintPrice)) {
