@@ -62,6 +62,15 @@ public class HomeScreenTests : TestHost
 		Assert.Equal((false, false, 1f, true), buttons());
 		menu.Cycle(0.6f);
 		Assert.Equal((true, true, 0f, false), buttons());
+		// The host signs the player in, then out: sync, then sign-in, at the next refresh.
+		GoogleGameServicesWrapper.Instance.SignedIn = true;
+		menu.Cycle(1.9f);
+		Assert.Equal((true, true, 0f, false), buttons());
+		menu.Cycle(0.2f);
+		Assert.Equal((false, false, 1f, true), buttons());
+		GoogleGameServicesWrapper.Instance.SignedIn = false;
+		menu.Cycle(2.1f);
+		Assert.Equal((true, true, 0f, false), buttons());
 
 		menu.Hide();
 		Assert.False(play.activeSelf);

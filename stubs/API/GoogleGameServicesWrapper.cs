@@ -1,6 +1,7 @@
-// Stands in for Google Play Games services of the Google Play build: it is never signed in, keeps
-// the scores and achievements submitted to it, and its cloud save keeps the last uploaded player
-// data and hands back a copy of it. FinishSync is the host's call for the cloud having synced.
+// Stands in for Google Play Games services of the Google Play build: it starts signed out and is
+// signed in or out only by the host (SignedIn; no accounts), keeps the scores and achievements
+// submitted to it, and its cloud save keeps the last uploaded player data and hands back a copy of
+// it. FinishSync is the host's call for the cloud having synced.
 using System;
 using System.Collections.Generic;
 using Tortavel.Kubiko.Data.PlayerData;
@@ -16,6 +17,11 @@ namespace Tortavel.Kubiko.API
 		/// </summary>
 		public Dictionary<int, int> Scores;
 		public List<int> Achievements;
+
+		/// <summary>
+		/// For a host: whether the player is signed in.
+		/// </summary>
+		public bool SignedIn;
 
 		private byte[] _cloudData;
 
@@ -43,7 +49,7 @@ namespace Tortavel.Kubiko.API
 
 		public bool LoggedIn
 		{
-			get { return false; }
+			get { return SignedIn; }
 		}
 
 		public void SaveToCloud(PlayerData data)
