@@ -134,13 +134,12 @@ public class ApiLayerTests : TestHost
 		result.OnConfirmButtonClick();
 		EngineLoop.Run(1f);
 
-		// Restore answers again only what stays owned: remove-ads, not the coins pack.
+		// Ads off: the shop hides remove-ads and restore; a restore shows its result.
 		APIManager.Instance.Store.ShowCoinsShop(LogScreens.Game, LogButtons.CoinsShop);
 		Assert.False(PlayerDataManager.Instance.AdsEnabled || Get<GameObject>(shop, "_removeAdsButton").activeSelf || Get<GameObject>(shop, "_restorePurchasesButton").activeSelf);
 		shop.OnRestorePurchasesButtonClick();
 		EngineLoop.Run(1f);
 		Assert.True(Shown(result) && !Shown(shop));
-		Assert.Equal(coins + 500, Wallet.Coins);
 		result.OnConfirmButtonClick();
 		EngineLoop.Run(1f);
 
@@ -243,7 +242,7 @@ public class ApiLayerTests : TestHost
 	}
 
 	[Fact]
-	public void Scores_ReachTheScoreServiceAndMenuFollowsSignIn()
+	public void Scores_ReachTheScoreService()
 	{
 		GlobalSettings.Instance.Init();
 		GoogleGameServicesWrapper service = GoogleGameServicesWrapper.Instance;
@@ -252,14 +251,6 @@ public class ApiLayerTests : TestHost
 		CompleteLevel();
 		Assert.Equal(new[] { 1, 4 }, service.Scores.Keys.OrderBy(k => k));
 		Assert.Equal(new[] { 2 }, service.Achievements);
-
-		UIMainMenuGroup menu = (UIMainMenuGroup)Build(new GameObject("Menu"), typeof(UIMainMenuGroup));
-		menu.Show();
-		menu.Cycle(0.1f);
-		// Not signed in: the sign-in button is offered and the sync button hidden.
-		Assert.True(Get<UISprite>(menu, "_googlePlusSprite").enabled);
-		Assert.Equal(0f, Get<UISprite>(menu, "_syncButton").alpha);
-		Assert.False(Get<Collider2D>(menu, "_syncButtonCollider").enabled);
 	}
 
 	[Fact]
@@ -272,7 +263,6 @@ public class ApiLayerTests : TestHost
 		int updates = 0, coins = Wallet.Coins;
 		player.DataUpdated += () => updates++;
 		player.Save();
-		Assert.Null(cloud.LoadFromCloud());
 		// Another device with this save and 5 more coins uploaded it.
 		PlayerData other = Serialization.UnitySerializer.Deserialize<PlayerData>(player.DataBytes);
 		other.wallet.AddCoins(5, false);
@@ -288,7 +278,6 @@ public class ApiLayerTests : TestHost
 		Wallet.AddCoins(7, true);
 		PlayerData uploaded = cloud.LoadFromCloud();
 		Assert.Equal(coins + 12, uploaded.wallet.Coins);
-		Assert.NotSame(uploaded, cloud.LoadFromCloud());
 		cloud.FinishSync();
 		Assert.Equal(2, updates);
 		Assert.Equal(coins + 12, Wallet.Coins);

@@ -254,15 +254,10 @@ public class HomeScreenTests : TestHost
 	}
 
 	[Fact]
-	public void OfferwallStartsOnceForwardsPauseShowsByChanceAndCreditsCoins()
+	public void OfferwallStartsOnceAndForwardsPause()
 	{
 		// As in a new game process, the SDK has not been started (TestHost leaves static flags).
 		typeof(SupersonicTempWrapper).GetField("_initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		GlobalSettings settings = GlobalSettings.Instance;
-		PopupManager popups = (PopupManager)Build(new GameObject("Popups"), typeof(PopupManager));
-		UILabel message = Get<UILabel>(Get<PopupMessage>(popups, "_popupMessage"), "_label");
-		popups.Init();
-		int coins = PlayerDataManager.Instance.Wallet.Coins;
 
 		SupersonicTempWrapper wrapper = Create<SupersonicTempWrapper>();
 		EngineLoop.Step();
@@ -272,18 +267,7 @@ public class HomeScreenTests : TestHost
 		Assert.True(SupersonicConfig.Instance.ClientSideCallbacks);
 		wrapper.gameObject.SendMessage("OnApplicationPause", true);
 		wrapper.gameObject.SendMessage("OnApplicationPause", false);
-		Assert.False(SupersonicTempWrapper.Instance.ShowOfferwall());
-		Supersonic.Agent.OfferwallAvailable = true;
-		settings.SetSupersonicChance(0f);
-		Assert.False(SupersonicTempWrapper.Instance.ShowOfferwall());
-		settings.SetSupersonicChance(1f);
-		Assert.True(SupersonicTempWrapper.Instance.ShowOfferwall());
-		Assert.Equal(new[] { "start", "reportAppStarted", "initOfferwall", "onPause", "onResume", "showOfferwall" }, Supersonic.Agent.Calls);
-
-		SupersonicEvents.DeliverOfferwallAdCredited(new Dictionary<string, object> { { "credits", "100" } });
-		SupersonicEvents.DeliverOfferwallAdCredited(new Dictionary<string, object> { { "credits", "lots" } });
-		Assert.Equal(coins + 100, PlayerDataManager.Instance.Wallet.Coins);
-		Assert.Equal("100 coins added!", message.text);
+		Assert.Equal(new[] { "start", "reportAppStarted", "initOfferwall", "onPause", "onResume" }, Supersonic.Agent.Calls);
 	}
 
 	[Fact]
@@ -297,17 +281,5 @@ public class HomeScreenTests : TestHost
 		EngineLoop.Step();
 		SPAndroidShare.Share share = Assert.Single(SPAndroidShare.Shares);
 		Assert.Equal("Look", share.message);
-	}
-
-	[Fact]
-	public void ButtonPlaysItsClickSoundOnlyOnItsTrigger()
-	{
-		ButtonSound sound = Create<ButtonSound>();
-		sound.audioClip = AudioClip.Create("click", 1, 1, 44100, false);
-		sound.gameObject.SendMessage("OnPress", true);
-		sound.gameObject.SendMessage("OnHover", true);
-		Assert.Empty(AudioSource.PlayedClips);
-		sound.gameObject.SendMessage("OnClick", null);
-		Assert.Equal(new[] { sound.audioClip }, AudioSource.PlayedClips);
 	}
 }

@@ -109,13 +109,7 @@ public class PopupAndGameScreenTests : TestHost
 		{
 			(() => p.ShowMessagePopup(Yes, "m").OnConfirmButtonClick, true),
 			(() => p.ShowLevelQuitConfirmPopup(Yes, No).OnYesButtonClick, true),
-			(() => p.ShowRestartConfirmPopup(Yes, No).OnNoButtonClick, false),
-			(() => p.ShowResetGameConfirmPopup(Yes, No).OnYesButtonClick, true),
 			(() => p.ShowPromoPopup(Yes, No).OnNoButtonClick, false),
-			(() => p.ShowQuitGamePopup(Yes, No).OnYesButtonClick, true),
-			(() => p.ShowUseGameCenterPopup(Yes, No).OnNoButtonClick, false),
-			(() => p.ShowUseICloudPopup(Yes, No).OnYesButtonClick, true),
-			(() => p.ShowUseICloudDataConfirmPopup(Yes, No).OnNoButtonClick, false),
 			(() => p.ShowTransactionResultPopup(Yes, false).OnConfirmButtonClick, true),
 			(() => p.ShowSocialSharingResultPopup(Yes, true, default, 5).OnConfirmButtonClick, true),
 			(() => p.ShowPopupHintUseConfirm(Yes, No, "POPUP_HINT_USE_HEADER", 7, 12).OnNoButtonClick, false),

@@ -8,9 +8,7 @@ namespace StuckPixel
 	{
 		public class Share
 		{
-			public string subject;
 			public string message;
-			public bool flag;
 		}
 
 		/// <summary>
@@ -20,7 +18,7 @@ namespace StuckPixel
 
 		public static void ShareScreenBytes(string subject, string message, bool flag)
 		{
-			Shares.Add(new Share { subject = subject, message = message, flag = flag });
+			Shares.Add(new Share { message = message });
 		}
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		public TextAsset() : this(string.Empty) {}
 		public TextAsset(string text) { this.text = text; }
 
 		public string text { get; private set; }
@@ -114,7 +113,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Loads the data files shipped in the Resources folder beside the game's code (as TextAssets),
-	/// or the objects a host registered; missing art and sounds are blank placeholders.</summary>
+	/// or the objects a host registered; missing sounds are blank placeholders.</summary>
 	public static class Resources
 	{
 		internal static Dictionary<string, Object> _registered = new Dictionary<string, Object>();
@@ -122,7 +121,6 @@ namespace UnityEngine
 		/// <summary>Makes Load(path) return that object, as a prefab in the Resources folder would be (for hosts).</summary>
 		public static void Register(string path, Object asset) { _registered[path] = asset; }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		public static Object Load(string path, Type systemTypeInstance)
@@ -134,8 +132,6 @@ namespace UnityEngine
 				string[] files = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(file) + ".*") : new string[0];
 				if (files.Length > 0)
 					found = new TextAsset(File.ReadAllText(files[0]));
-				else if (systemTypeInstance == typeof(Texture2D))
-					found = new Texture2D(2, 2, TextureFormat.RGB24, false);
 				else if (systemTypeInstance == typeof(AudioClip))
 					found = new AudioClip();
 				if (found is object)

@@ -143,7 +143,6 @@ namespace UnityEngine
 
 		/// <summary>Build index of the scene loaded last: each new scene name gets the next index.</summary>
 		public static int loadedLevel { get; private set; }
-		public static string loadedLevelName { get; private set; }
 
 		/// <summary>Records the load; the objects of the scene left are destroyed at the next frame step,
 		/// except those kept with DontDestroyOnLoad.</summary>
@@ -152,7 +151,6 @@ namespace UnityEngine
 			if (!_scenes.Contains(name))
 				_scenes.Add(name);
 			loadedLevel = _scenes.IndexOf(name);
-			loadedLevelName = name;
 			LoadedLevels.Add(name);
 			_leaving.AddRange(EngineLoop._objects.Where(go => go.transform.parent == null && !go._keep));
 		}
@@ -194,7 +192,6 @@ namespace UnityEngine
 			_loading.Clear();
 			_leaving.Clear();
 			loadedLevel = 0;
-			loadedLevelName = null;
 		}
 	}
 

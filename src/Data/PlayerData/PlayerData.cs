@@ -159,51 +159,192 @@ namespace Tortavel.Kubiko.Data.PlayerData
 		}
 
 		//========= SETTINGS ===========//
-		public void ChangeLangauge(LanguageCode languageCode) { _language = languageCode; }
-		public LanguageCode GetCurrentLanguage() { return _language; }
+		public void ChangeLangauge(LanguageCode languageCode)
+		{
+			_language = languageCode;
+		}
 
-		public void SetSoundState(bool state) { _soundOn = state; }
-		public void SetMusicState(bool state) { _musicOn = state; }
-		public bool GetSoundState() { return _soundOn; }
-		public bool GetMusicState() { return _musicOn; }
+		public LanguageCode GetCurrentLanguage()
+		{
+			return _language;
+		}
 
-		public void SetUseDataSync(bool state) { _useDataSync = state; }
-		public void MarkAsAskedToUseSync() { _askedToUseSync = true; }
-		public bool UseDataSync { get { return _useDataSync; } }
-		public bool AskedToUseSync { get { return _askedToUseSync; } }
+		public void SetSoundState(bool state)
+		{
+			_soundOn = state;
+		}
 
-		public void RegisterRateMeEvent() { _rateMeEventsCounter++; }
-		public void ResetRateMeEventsCounter() { _rateMeEventsCounter = 0; }
-		public void RegisterRateMeDate() { _rateMeDisplayDate = DateTime.UtcNow; }
-		public void DontDisplayRateMePopup() { _displayRateMePopup = false; }
-		public void RewardForRating() { _rewardedForRating = true; }
-		public int RateMeEventsCounter { get { return _rateMeEventsCounter; } }
-		public DateTime RateMeDisplayDate { get { return _rateMeDisplayDate; } }
-		public bool DisplayRateMePopup { get { return _displayRateMePopup; } }
-		public bool RewardedForRating { get { return _rewardedForRating; } }
+		public void SetMusicState(bool state)
+		{
+			_musicOn = state;
+		}
 
-		public void RegisterInterstitialsEvent() { _interstitialsEvents++; }
-		public void ResetIntersititalsEvents() { _interstitialsEvents = 0; }
-		public int InterstitialsEvents { get { return _interstitialsEvents; } }
-		public int InterstitialsCounter { get { return _interstitialsCounter; } set { _interstitialsCounter = value; } }
-		public void RegisterBootupAdDate() { _bootupAdDate = DateTime.UtcNow; }
-		public DateTime BootupAdDate { get { return _bootupAdDate; } }
+		public bool GetSoundState()
+		{
+			return _soundOn;
+		}
 
-		public void RequestGameCenterLogin() { _gameCenterLoginRequested = true; }
-		public bool GameCenterLoginRequested { get { return _gameCenterLoginRequested; } }
-		public void DisableAds() { _adsEnabled = false; }
-		public bool AdsEnabled { get { return _adsEnabled; } }
-		public void UnlockPromo() { _promoVersion = true; }
-		public bool PromoVersion { get { return _promoVersion; } }
-		public void RegisterLaunch() { _firstLaunch = false; }
-		public bool FirstLaunch { get { return _firstLaunch; } }
+		public bool GetMusicState()
+		{
+			return _musicOn;
+		}
 
-		public Wallet wallet { get { return _wallet; } }
+		public void SetUseDataSync(bool state)
+		{
+			_useDataSync = state;
+		}
+
+		public void MarkAsAskedToUseSync()
+		{
+			_askedToUseSync = true;
+		}
+
+		public bool UseDataSync
+		{
+			get { return _useDataSync; }
+		}
+
+		public bool AskedToUseSync
+		{
+			get { return _askedToUseSync; }
+		}
+
+		public void RegisterRateMeEvent()
+		{
+			_rateMeEventsCounter++;
+		}
+
+		public void ResetRateMeEventsCounter()
+		{
+			_rateMeEventsCounter = 0;
+		}
+
+		public void RegisterRateMeDate()
+		{
+			_rateMeDisplayDate = DateTime.UtcNow;
+		}
+
+		public void DontDisplayRateMePopup()
+		{
+			_displayRateMePopup = false;
+		}
+
+		public void RewardForRating()
+		{
+			_rewardedForRating = true;
+		}
+
+		public int RateMeEventsCounter
+		{
+			get { return _rateMeEventsCounter; }
+		}
+
+		public DateTime RateMeDisplayDate
+		{
+			get { return _rateMeDisplayDate; }
+		}
+
+		public bool DisplayRateMePopup
+		{
+			get { return _displayRateMePopup; }
+		}
+
+		public bool RewardedForRating
+		{
+			get { return _rewardedForRating; }
+		}
+
+		public void RegisterInterstitialsEvent()
+		{
+			_interstitialsEvents++;
+		}
+
+		public void ResetIntersititalsEvents()
+		{
+			_interstitialsEvents = 0;
+		}
+
+		public int InterstitialsEvents
+		{
+			get { return _interstitialsEvents; }
+		}
+
+		public int InterstitialsCounter
+		{
+			get { return _interstitialsCounter; }
+			set { _interstitialsCounter = value; }
+		}
+
+		public void RegisterBootupAdDate()
+		{
+			_bootupAdDate = DateTime.UtcNow;
+		}
+
+		public DateTime BootupAdDate
+		{
+			get { return _bootupAdDate; }
+		}
+
+		public void RequestGameCenterLogin()
+		{
+			_gameCenterLoginRequested = true;
+		}
+
+		public bool GameCenterLoginRequested
+		{
+			get { return _gameCenterLoginRequested; }
+		}
+
+		public void DisableAds()
+		{
+			_adsEnabled = false;
+		}
+
+		public bool AdsEnabled
+		{
+			get { return _adsEnabled; }
+		}
+
+		public void UnlockPromo()
+		{
+			_promoVersion = true;
+		}
+
+		public bool PromoVersion
+		{
+			get { return _promoVersion; }
+		}
+
+		public void RegisterLaunch()
+		{
+			_firstLaunch = false;
+		}
+
+		public bool FirstLaunch
+		{
+			get { return _firstLaunch; }
+		}
+
+		public Wallet wallet
+		{
+			get { return _wallet; }
+		}
 
 		//========= VERSION ===========//
-		public void UpdateTimestamp() { _timestamp = DateTime.UtcNow; }
-		public string GameVersion { get { return _gameVersion; } }
-		public int BuildNumber { get { return _buildNumber; } }
+		public void UpdateTimestamp()
+		{
+			_timestamp = DateTime.UtcNow;
+		}
+
+		public string GameVersion
+		{
+			get { return _gameVersion; }
+		}
+
+		public int BuildNumber
+		{
+			get { return _buildNumber; }
+		}
 
 		/// <summary>
 		/// Stamps the data with the running build; no saved layout has changed between versions.
@@ -243,9 +384,12 @@ namespace Tortavel.Kubiko.Data.PlayerData
 
 			_wallet.Merge(data._wallet);
 
-			foreach (int id in data._unlockedLevelPacks) Add(_unlockedLevelPacks, id);
-			foreach (int id in data._unlockedAchievements) Add(_unlockedAchievements, id);
-			foreach (int id in data._completedTutorials) Add(_completedTutorials, id);
+			foreach (int id in data._unlockedLevelPacks)
+				Add(_unlockedLevelPacks, id);
+			foreach (int id in data._unlockedAchievements)
+				Add(_unlockedAchievements, id);
+			foreach (int id in data._completedTutorials)
+				Add(_completedTutorials, id);
 		}
 	}
 }

@@ -169,8 +169,9 @@ namespace Tortavel.Kubiko.UserInterface.Game {
 					StartCoroutine(_shakeRotationsLabelAnimation);
 				}
 				if(showHint) {
-					if(_rotationsLeftHintAnimation != null)
+					if(_rotationsLeftHintAnimation != null) {
 						StopCoroutine(_rotationsLeftHintAnimation);
+					}
 					_rotationsLeftHintAnimation = ShowRotationsNumberHint();
 					StartCoroutine(_rotationsLeftHintAnimation);
 				}

@@ -42,14 +42,8 @@ namespace Tortavel.Kubiko.Data.GameData.Models
 			return _levels.Count;
 		}
 
-		/// <summary>
-		/// Null when the index is outside the pack.
-		/// </summary>
 		public LevelData GetLevelWithIndex(int index)
 		{
-			if(index < 0 || index >= _levels.Count)
-				return null;
-
 			return _levels[index];
 		}
 
