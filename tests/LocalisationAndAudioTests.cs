@@ -125,6 +125,20 @@ public class LocalisationAndAudioTests : TestHost
 		Assert.Equal(-9f, one.transform.localScale.x, 3);
 		Assert.Equal(-9f, many.transform.localScale.x, 3);
 		Assert.Equal(1f, label.transform.localScale.x, 3);
+
+		// An empty scene text measures 0, so the width is taken again later; the scale is not.
+		LocalisationManager.Instance.ChangeLanguage(LanguageCode.EN);
+		LocaliseLabel empty = Label("empty", "", "BUTTON_UNLOCK_NOW");
+		empty.GetComponent<UILabel>().characterWidth = 10;
+		empty.GetComponent<UILabel>().text = "";
+		empty.fitIntoWidth = true;
+		empty.widthToFitInto = 80;
+		foreach (LanguageCode code in new[] { LanguageCode.EN, LanguageCode.DE, LanguageCode.EN })
+		{
+			LocalisationManager.Instance.ChangeLanguage(code);
+			empty.Localize(LocalisationManager.Instance);
+			Assert.Equal(code == LanguageCode.DE ? 80f / 180f : 0.8f, empty.transform.localScale.x, 3);
+		}
 	}
 
 	[Fact]

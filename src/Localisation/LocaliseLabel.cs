@@ -100,13 +100,14 @@ namespace Tortavel.Kubiko.Localisation
 			
 			if (localisedLabel != null)
 			{
+				// The scale before the first localisation is the one every fit starts from.
+				if (label == null)
+					originalLabelScale = localisedLabel.transform.localScale;
+
 				// Zero means not captured yet; the width before the first translation is the
 				// baseline for all later resizes.
 				if (originalLabelWidth == 0)
-				{
 					originalLabelWidth = GetLabelWidth(localisedLabel);
-					originalLabelScale = localisedLabel.transform.localScale;
-				}
 
 				label = localisedLabel;
 
