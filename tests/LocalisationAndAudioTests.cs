@@ -127,7 +127,6 @@ public class LocalisationAndAudioTests : TestHost
 		Assert.Equal(1f, label.transform.localScale.x, 3);
 
 		// An empty scene text measures 0, so the width is taken again later; the scale is not.
-		LocalisationManager.Instance.ChangeLanguage(LanguageCode.EN);
 		LocaliseLabel empty = Label("empty", "", "BUTTON_UNLOCK_NOW");
 		empty.GetComponent<UILabel>().characterWidth = 10;
 		empty.GetComponent<UILabel>().text = "";
