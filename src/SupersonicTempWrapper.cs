@@ -50,6 +50,13 @@ public class SupersonicTempWrapper : MonoBehaviour {
 
     void Awake()
     {
+        // A copy from the scene loaded again goes, so each credit is granted once.
+        if (_instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
         // Survives scene loads so callbacks and pause forwarding keep working.
         DontDestroyOnLoad(gameObject);
     }

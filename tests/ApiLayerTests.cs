@@ -158,6 +158,9 @@ public class ApiLayerTests : TestHost
 		PopupMessage message = Popup<PopupMessage>(popups);
 		Create<SupersonicTempWrapper>();
 		EngineLoop.Step();
+		// The scene loaded again brings a second wrapper, which must not pay the credits again.
+		Create<SupersonicTempWrapper>();
+		EngineLoop.Step();
 		int coins = Wallet.Coins;
 
 		// The offerwall's chance fails and no video is ready: one is fetched, nothing is paid.
@@ -322,8 +325,7 @@ public class ApiLayerTests : TestHost
 	public void ShareScreenshot_CapturesSavesShowsAndMailsIt()
 	{
 		PopupManager popups = Scene();
-		PopupShareScreenshot share = Popup<PopupShareScreenshot>(popups);
-		share.Init();
+		PopupShareScreenshot share = popups.ShowShareScreenshotPopup();
 		share.messageLabel.text = "Solved";
 		UIPanel ui = Create<UIPanel>();
 
@@ -345,6 +347,13 @@ public class ApiLayerTests : TestHost
 		Assert.Equal("Solved", mail.text);
 		Assert.Equal(path, mail.attachmentFilePath);
 		Assert.Contains("level_share media=Email", UnityAnalyticsService.Events);
+
+		// Closing it lets the next popup show; a second capture frees the first one's texture.
+		EngineLoop.Run(0.5f);
+		Assert.True(Shown(popups.ShowMessagePopup(null, "Hi")));
+		share.TakeScreenshot(null);
+		EngineLoop.Run(0.2f);
+		Assert.True(shot == null);
 	}
 
 	[Fact]

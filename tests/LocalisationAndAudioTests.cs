@@ -98,6 +98,7 @@ public class LocalisationAndAudioTests : TestHost
 		localise.page = LocalisationPages.Popups;
 		localise.fitIntoWidth = true;
 		localise.widthToFitInto = 105;
+		localise.resizeObjects = true;
 		GameObject one = new GameObject("one"), many = new GameObject("many");
 		localise.resizeGameObject = one;
 		localise.resizeGameObjects = new[] { many };

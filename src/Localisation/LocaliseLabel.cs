@@ -135,7 +135,8 @@ namespace Tortavel.Kubiko.Localisation
 			if (fitIntoWidth)
 				FitLabelIntoLineWidth(label);
 			
-			ResizeGameObjects(originalLabelWidth, newWidth);
+			if (resizeObjects)
+				ResizeGameObjects(originalLabelWidth, newWidth);
 		}
 		
 		private void FitLabelIntoLineWidth(UILabel label)

@@ -30,7 +30,7 @@ namespace UnityEngine
 				{
 					m._awoken = true;
 					Send(m, "Awake");
-					if (m.enabled)
+					if (m.enabled && Live(m))
 						Send(m, "OnEnable");
 				}
 			foreach (MonoBehaviour m in scripts)

@@ -34,7 +34,7 @@ namespace Tortavel.Kubiko.UserInterface.Popups
 
         /// <summary>
         /// Textures created at runtime are not freed with the object, so the captured one is
-        /// destroyed here.
+        /// destroyed here, and each earlier one when the next capture replaces it.
         /// </summary>
         void OnDestroy()
         {
@@ -67,6 +67,8 @@ namespace Tortavel.Kubiko.UserInterface.Popups
         public void SetScreenshot(string pathfile, Texture2D screenshot)
         {
             _screenshotPath = pathfile;
+            if (_screenshotTexture != null)
+                GameObject.Destroy(_screenshotTexture);
             _screenshotTexture = screenshot;
             screenshotTexture.mainTexture = _screenshotTexture;
            
