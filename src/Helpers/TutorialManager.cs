@@ -6,8 +6,8 @@ namespace Tortavel.Kubiko.Helpers {
 	/// Tells which tutorials are still due, from the player's completed tutorials.
 	/// </summary>
 	public class TutorialManager : SimpleSingleton<TutorialManager> {
-		const int GENERAL_TUTORIAL = 90;
-		const int SHARING_SUGGESTION = 3;
+		public const int GENERAL_TUTORIAL = 90;
+		public const int SHARING_SUGGESTION = 3;
 
 		public bool DisplayGeneralTutorial() {
 			return !PlayerDataManager.Instance.IsTutorialCompleted(GENERAL_TUTORIAL);

@@ -126,7 +126,7 @@ namespace Tortavel.Kubiko.Helpers.ScenesManager
             _nextSceneAfterTutorial = nextSceneAfterTutorial;
 
             // Marked completed on entry, before the tutorial scene has loaded.
-            PlayerDataManager.Instance.MarkTutorialAsCompleted(90);
+            PlayerDataManager.Instance.MarkTutorialAsCompleted(TutorialManager.GENERAL_TUTORIAL);
 
             ShowScene(TUTORIAL_SCENE);
         }

@@ -106,7 +106,7 @@ namespace Tortavel.Kubiko.UserInterface.Game {
 			// The sharing tutorial waits 3 seconds so it appears after the completion group has
 			// come in, not on top of its opening.
 			if(TutorialManager.Instance.DisplaySharingSuggestion()) {
-				StartCoroutine(ShowTutorialWithDelay(3, 3));
+				StartCoroutine(ShowTutorialWithDelay(3, TutorialManager.SHARING_SUGGESTION));
 			}
 		}
 
