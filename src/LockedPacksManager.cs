@@ -22,7 +22,7 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
     private const string jsonKeyCoinsPackSmall = "coins_pack_small";
     private const string jsonKeyCoinsPackMedium = "coins_pack_medium";
     private const string jsonKeyCoinsPackBig = "coins_pack_big";
-    private const string jsonKeySupersonicOfferwallChange = "supersonic_offerfall";
+    private const string jsonKeySupersonicOfferwallChance = "supersonic_offerfall";
     private const string jsonKeyHintPrice = "hint_price";
     private const string jsonKeyLockedPacks = "locked_packs";
 
@@ -233,9 +233,9 @@ public class LockedPacksManager : SimpleSingleton<LockedPacksManager> {
         }
 
         //NOTE: new chance for supersonic to appear
-        if (jsonData.ContainsKey(jsonKeySupersonicOfferwallChange) && jsonData[jsonKeySupersonicOfferwallChange] != null && jsonData[jsonKeySupersonicOfferwallChange].IsDouble == true)
+        if (jsonData.ContainsKey(jsonKeySupersonicOfferwallChance) && jsonData[jsonKeySupersonicOfferwallChance] != null && jsonData[jsonKeySupersonicOfferwallChance].IsDouble == true)
         {
-            float chance = float.Parse(jsonData[jsonKeySupersonicOfferwallChange].ToString());
+            float chance = float.Parse(jsonData[jsonKeySupersonicOfferwallChance].ToString());
             Debug.Log("Supersonic chance: " + chance);
             GlobalSettings.Instance.SetSupersonicChance(chance);
         }
